@@ -562,7 +562,9 @@ namespace UnityEngine
 
         public static bool Button(Rect position, GUIContent content, GUIStyle style)
         {
-            Record("Button", position, content);
+            // A button in the skin's "on" look shows as picked.
+            var drawn = Record("Button", position, content);
+            if (drawn != null) drawn.On = style != null && style.normal == skin.button.onNormal;
             return Clicked(position);
         }
 
@@ -927,17 +929,17 @@ namespace UnityEngine
             {
                 case "Button":
                     var shown = text.Length > 0 ? text : d.Tooltip.Length > 0 ? d.Tooltip : d.ImageName;
-                    return "[" + shown + "]" + (d.Enabled ? "" : " (off)");
+                    // An invisible button, such as one laid over a name, shows nothing of its own.
+                    if (string.IsNullOrEmpty(shown)) return null;
+                    return "[" + shown + "]" + (d.On ? " (on)" : "") + (d.Enabled ? "" : " (off)");
                 case "Toggle":
                     return (d.On ? "[x] " : "[ ] ") + text;
                 case "Field":
                     return "{" + d.Text + "}" + (d.Focused ? "*" : "");
                 case "Texture":
                     return null;
-                case "Box":
-                    return text.Length > 0 ? text : null;
                 default:
-                    return text;
+                    return text.Length > 0 ? text : null;
             }
         }
     }

@@ -51,11 +51,12 @@ quit";
         string line;
         while ((line = Console.ReadLine()) != null)
         {
-            line = line.Trim();
-            if (line.Length == 0 || line.StartsWith("#")) continue;
+            // Trailing spaces stay: "complete ban " asks for the word after ban.
+            line = line.TrimStart();
+            if (line.Trim().Length == 0 || line.StartsWith("#")) continue;
             Console.WriteLine("> " + line);
             var words = line.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
-            var rest = line.Substring(words[0].Length).Trim();
+            var rest = line.Substring(words[0].Length).TrimStart();
             try
             {
                 if (!Run(words[0].ToLowerInvariant(), words.Skip(1).ToArray(), rest)) break;
@@ -74,7 +75,7 @@ quit";
         {
             case "help": Console.WriteLine(Help); break;
             case "quit": return false;
-            case "host": GameSession.Host("You", rest.Length > 0 ? rest : "You's session", 8); break;
+            case "host": GameSession.Host("You", rest.Trim().Length > 0 ? rest.Trim() : "You's session", 8); break;
             case "visit": GameSession.Visit(Person(words[0]), words[0], "You"); break;
             case "join":
                 var name = string.Join(" ", words.Where(w => w != "friend" && w != "stays"));
@@ -84,7 +85,7 @@ quit";
                 if (words.Contains("stays")) GameSession.Players.Where(p => p.SteamId == id).ToList().ForEach(p => p.Stays = true);
                 break;
             case "leave":
-                var player = GameSession.Players.FirstOrDefault(p => p.Name == rest) ?? throw new Exception(rest + " isn't here");
+                var player = GameSession.Players.FirstOrDefault(p => p.Name == rest.Trim()) ?? throw new Exception(rest.Trim() + " isn't here");
                 PurrNet.NetworkManager.main.KickPlayer(player.Id);
                 break;
             case "key": StandInPlayer.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[0], true)); break;
@@ -92,7 +93,7 @@ quit";
             case "shift-click":
                 var numbered = words.Length > 1 && words.Last().StartsWith("#");
                 var nth = numbered ? int.Parse(words.Last().Substring(1)) : 0;
-                var text = numbered ? string.Join(" ", words.Take(words.Length - 1)) : rest;
+                var text = numbered ? string.Join(" ", words.Take(words.Length - 1)) : rest.Trim();
                 if (!StandInPlayer.Click(text, command == "shift-click", nth)) Console.WriteLine("! Nothing shows " + text);
                 break;
             case "type":
@@ -101,7 +102,7 @@ quit";
             case "mouse": StandInPlayer.MoveMouse(new Vector2(float.Parse(words[0]), float.Parse(words[1]))); break;
             case "wait": StandInPlayer.Wait(float.Parse(words[0])); break;
             case "overlay": SteamStandIn.OverlayEnabled = words[0] == "on"; break;
-            case "console": Console.WriteLine(RunCommand(words, rest)); break;
+            case "console": Console.WriteLine(RunCommand(words)); break;
             case "complete": Console.WriteLine(Complete(rest)); break;
             case "screen": Console.WriteLine(StandInPlayer.Print()); break;
             case "lobby": Console.WriteLine(Lobby()); break;
@@ -126,7 +127,7 @@ quit";
     private static object[] Entry(string name)
         => (AppDomain.CurrentDomain.GetData("OnTogetherMods.BubbleShell.Commands") as Hashtable)?[name.ToLowerInvariant()] as object[];
 
-    private static string RunCommand(string[] words, string line)
+    private static string RunCommand(string[] words)
     {
         AppDomain.CurrentDomain.SetData("OnTogetherMods.BubbleShell.TypingFrame", Time.frameCount);
         var entry = Entry(words[0]);

@@ -54,6 +54,13 @@ namespace SessionManager
 
         private static Settings S => Plugin.Settings;
 
+        /// <summary>The live window, for the console commands.</summary>
+        internal static ManagerWindow Instance => _instance;
+
+        internal bool Hosting => _host;
+        internal PlayerLog Players => _log;
+        internal Session SessionInfo => _session;
+
         // ---------------------------------------------------------------------------------
         // State
         // ---------------------------------------------------------------------------------
@@ -526,6 +533,44 @@ namespace SessionManager
             record.Note = _noteText.Trim();
             _save.Save();
         }
+
+        // ---------------------------------------------------------------------------------
+        // The console commands do what the window's buttons do, and hand back the status line
+        // ---------------------------------------------------------------------------------
+
+        internal string CommandKick(LoggedPlayer player)
+        {
+            Kick(player);
+            return _status;
+        }
+
+        /// <summary>Length is 0 to 3, as in BanLength. A full ban list throws InvalidOperationException.</summary>
+        internal string CommandBan(LoggedPlayer player, int length)
+        {
+            // The window's own choice of length stays as it was.
+            var chosen = _banLength;
+            _banLength = (BanLength)length;
+            try { Ban(player); }
+            finally { _banLength = chosen; }
+            return _status;
+        }
+
+        internal string CommandUnban(string steamId, string name)
+        {
+            Unban(steamId, name);
+            return _status;
+        }
+
+        internal bool CommandLock(bool locked) => _session.SetLocked(locked);
+
+        internal string CommandRename(string name)
+        {
+            NameFromDesigner(name);
+            Rename();
+            return _status;
+        }
+
+        internal bool CommandCap(int players) => _session.SetCap(players);
 
         // ---------------------------------------------------------------------------------
         // Notices

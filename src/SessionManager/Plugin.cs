@@ -22,6 +22,7 @@ namespace SessionManager
             var window = new GameObject("SessionManager");
             DontDestroyOnLoad(window);
             window.AddComponent<ManagerWindow>();
+            ShellCommands.Register();
 
             new Harmony(Guid).PatchAll(typeof(Plugin).Assembly);
             Log.LogInfo("Session Manager is ready. " + Settings.WindowKey.Value + " opens it.");

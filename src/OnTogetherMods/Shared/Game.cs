@@ -18,8 +18,8 @@ namespace OnTogetherMods.Shared
 
         public static bool InWorld => GameSession.InWorld;
 
-        /// <summary>True while the game's chat is being typed into.</summary>
-        public static bool IsTyping() => ChatBox.IsTyping;
+        /// <summary>True while the game's chat or the console is being typed into.</summary>
+        public static bool IsTyping() => ChatBox.IsTyping || ShellLink.ConsoleTyping;
 
         public static bool IsFriend(CSteamID id) => SteamFriends.HasFriend(id, EFriendFlags.k_EFriendFlagImmediate);
 
