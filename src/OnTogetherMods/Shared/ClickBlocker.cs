@@ -3,7 +3,6 @@
  * otherwise take there. It follows the window's screen rect and is shown only while the window is.
  */
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace OnTogetherMods.Shared
 {
@@ -23,25 +22,14 @@ namespace OnTogetherMods.Shared
                 Make();
             }
             if (_canvas.activeSelf != wanted) _canvas.SetActive(wanted);
-            if (!wanted) return;
-            _block.anchoredPosition = new Vector2(screenRect.x, -screenRect.y);
-            _block.sizeDelta = screenRect.size;
+            if (wanted) WindowCanvas.PlaceOnScreen(_block, screenRect);
         }
 
         private void Make()
         {
-            _canvas = new GameObject(_name);
-            Object.DontDestroyOnLoad(_canvas);
-            var canvas = _canvas.AddComponent<Canvas>();
-            canvas.renderMode = RenderMode.ScreenSpaceOverlay;
-            canvas.sortingOrder = 30000;
-            var block = new GameObject("Block");
-            block.transform.SetParent(_canvas.transform, false);
-            var image = block.AddComponent<Image>();
-            image.color = Color.clear;
-            image.raycastTarget = true;
-            _block = (RectTransform)block.transform;
-            _block.anchorMin = _block.anchorMax = _block.pivot = new Vector2(0f, 1f);
+            var image = WindowCanvas.Overlay(_name, 30000, Color.clear, true);
+            _block = (RectTransform)image.transform;
+            _canvas = _block.parent.gameObject;
         }
 
         public void Destroy()

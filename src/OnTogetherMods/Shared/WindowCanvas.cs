@@ -82,16 +82,25 @@ namespace OnTogetherMods.Shared
         private void Make()
         {
             if (_root != null) return;
-            _root = new GameObject(_name);
-            Object.DontDestroyOnLoad(_root);
-            var canvas = _root.AddComponent<Canvas>();
+            _back = Overlay(_name, 29000, Background, false);
+            _root = _back.transform.parent.gameObject;
+        }
+
+        /// <summary>A screen canvas of its own with one plain image on it, which catches clicks
+        /// when raycast is on.</summary>
+        internal static Image Overlay(string name, int order, Color colour, bool raycast)
+        {
+            var root = new GameObject(name);
+            Object.DontDestroyOnLoad(root);
+            var canvas = root.AddComponent<Canvas>();
             canvas.renderMode = RenderMode.ScreenSpaceOverlay;
-            canvas.sortingOrder = 29000;
-            var back = new GameObject("Back");
-            back.transform.SetParent(_root.transform, false);
-            _back = back.AddComponent<Image>();
-            _back.color = Background;
-            _back.raycastTarget = false;
+            canvas.sortingOrder = order;
+            var item = new GameObject("Image");
+            item.transform.SetParent(root.transform, false);
+            var image = item.AddComponent<Image>();
+            image.color = colour;
+            image.raycastTarget = raycast;
+            return image;
         }
 
         private TextMeshProUGUI Line(int i)
@@ -111,15 +120,20 @@ namespace OnTogetherMods.Shared
             return _lines[i];
         }
 
-        // From GUI coordinates to the screen's pixels, anchored at the top left.
+        // From GUI coordinates to the screen's pixels.
         private static void Place(GameObject item, Rect rect)
         {
             var m = GUI.matrix;
-            var place = (RectTransform)item.transform;
-            place.anchorMin = place.anchorMax = place.pivot = new Vector2(0f, 1f);
-            place.anchoredPosition = new Vector2(rect.x * m.m00 + m.m03, -(rect.y * m.m11 + m.m13));
-            place.sizeDelta = new Vector2(rect.width * m.m00, rect.height * m.m11);
+            PlaceOnScreen((RectTransform)item.transform, new Rect(rect.x * m.m00 + m.m03, rect.y * m.m11 + m.m13, rect.width * m.m00, rect.height * m.m11));
             if (!item.activeSelf) item.SetActive(true);
+        }
+
+        /// <summary>Puts an item on a rect in screen pixels from the top left.</summary>
+        internal static void PlaceOnScreen(RectTransform place, Rect screen)
+        {
+            place.anchorMin = place.anchorMax = place.pivot = new Vector2(0f, 1f);
+            place.anchoredPosition = new Vector2(screen.x, -screen.y);
+            place.sizeDelta = screen.size;
         }
     }
 }
