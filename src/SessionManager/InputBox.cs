@@ -23,6 +23,7 @@ namespace SessionManager
         {
             _validation = validation;
             InitializeComponent();
+            textBox_TextChanged(this, EventArgs.Empty);
             this.Text = title;
         }
 
