@@ -66,12 +66,6 @@ namespace BepInEx.Logging
 
 namespace BepInEx.Configuration
 {
-    public sealed class ConfigDescription
-    {
-        public ConfigDescription(string description) { Description = description; }
-        public string Description { get; }
-    }
-
     public abstract class ConfigEntryBase
     {
         internal string Section, Key, Description;
@@ -84,8 +78,6 @@ namespace BepInEx.Configuration
         private T _value;
 
         internal ConfigEntry(ConfigFile file, T value) { _file = file; _value = value; }
-
-        public T DefaultValue { get; internal set; }
 
         /// <summary>Setting a new value saves the file.</summary>
         public T Value
@@ -123,7 +115,7 @@ namespace BepInEx.Configuration
 
         public ConfigEntry<T> Bind<T>(string section, string key, T defaultValue, string description)
         {
-            var entry = new ConfigEntry<T>(this, defaultValue) { DefaultValue = defaultValue, Section = section, Key = key, Description = description };
+            var entry = new ConfigEntry<T>(this, defaultValue) { Section = section, Key = key, Description = description };
             // A value the file can't give as a T keeps the default.
             if (_read.TryGetValue(section + "." + key, out var text))
                 try { entry.Text = text; } catch (Exception) { }

@@ -18,19 +18,17 @@ namespace Steamworks
 
         public CSteamID(ulong id) { m_SteamID = id; }
 
-        public bool IsValid() => m_SteamID != 0;
         public bool Equals(CSteamID other) => m_SteamID == other.m_SteamID;
         public override bool Equals(object obj) => obj is CSteamID other && Equals(other);
         public override int GetHashCode() => m_SteamID.GetHashCode();
         public override string ToString() => m_SteamID.ToString();
         public static bool operator ==(CSteamID a, CSteamID b) => a.m_SteamID == b.m_SteamID;
         public static bool operator !=(CSteamID a, CSteamID b) => a.m_SteamID != b.m_SteamID;
-        public static explicit operator ulong(CSteamID id) => id.m_SteamID;
     }
 
     public enum ELobbyType { k_ELobbyTypePrivate, k_ELobbyTypeFriendsOnly, k_ELobbyTypePublic, k_ELobbyTypeInvisible }
 
-    public enum EFriendFlags { k_EFriendFlagNone = 0, k_EFriendFlagImmediate = 4, k_EFriendFlagAll = 0xFFFF }
+    public enum EFriendFlags { k_EFriendFlagImmediate = 4 }
 
     public static class SteamUser
     {
@@ -40,8 +38,6 @@ namespace Steamworks
     public static class SteamFriends
     {
         public static bool HasFriend(CSteamID id, EFriendFlags flags) => SteamStandIn.Friends.Contains(id);
-
-        public static string GetPersonaName() => GetFriendPersonaName(SteamStandIn.Me);
 
         // Steam answers "[unknown]" for someone it has never seen.
         public static string GetFriendPersonaName(CSteamID id)

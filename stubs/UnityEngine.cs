@@ -179,10 +179,7 @@ namespace UnityEngine
 
     public static class Time
     {
-        public static float time { get; internal set; }
         public static float unscaledTime { get; internal set; }
-        public static float deltaTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; }
         public static int frameCount { get; internal set; }
     }
 
@@ -199,8 +196,6 @@ namespace UnityEngine
         internal static Vector2 Pointer;  // top-left origin, as the driver gives it
 
         public static bool GetKeyDown(KeyCode key) => Down.Contains(key);
-        public static bool GetKey(KeyCode key) => Down.Contains(key);
-        public static bool anyKeyDown => Down.Count > 0 || ButtonsDown.Count > 0;
         public static bool GetMouseButtonDown(int button) => ButtonsDown.Contains(button);
         public static Vector3 mousePosition => new Vector3(Pointer.x, Screen.height - Pointer.y, 0f);
     }
@@ -227,13 +222,6 @@ namespace UnityEngine
     {
         public static int Clamp(int value, int min, int max) => value < min ? min : value > max ? max : value;
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
-        public static int Min(int a, int b) => a < b ? a : b;
-        public static float Min(float a, float b) => a < b ? a : b;
-        public static int Max(int a, int b) => a > b ? a : b;
-        public static float Max(float a, float b) => a > b ? a : b;
-        public static int RoundToInt(float f) => (int)Math.Round(f);
-        public static bool Approximately(float a, float b) =>
-            Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8f);
     }
 
     public struct Color
@@ -359,12 +347,9 @@ namespace UnityEngine
 
         public static Matrix4x4 Scale(Vector3 v) => new Matrix4x4 { m00 = v.x, m11 = v.y, m22 = v.z, m33 = 1f };
 
-        public Vector3 MultiplyPoint3x4(Vector3 p) => new Vector3(m00 * p.x + m03, m11 * p.y + m13, m22 * p.z + m23);
-
         internal Rect Map(Rect r)
         {
-            var min = MultiplyPoint3x4(new Vector3(r.x, r.y));
-            return new Rect(min.x, min.y, r.width * m00, r.height * m11);
+            return new Rect(r.x * m00 + m03, r.y * m11 + m13, r.width * m00, r.height * m11);
         }
 
         internal Vector2 Unmap(Vector2 p) => new Vector2((p.x - m03) / m00, (p.y - m13) / m11);
@@ -372,8 +357,6 @@ namespace UnityEngine
 
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
     public enum TextClipping { Overflow, Clip }
-    public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-    public enum ScaleMode { StretchToFill, ScaleAndCrop, ScaleToFit }
 
     // -------------------------------------------------------------------------------------
     // Immediate-mode GUI
@@ -390,14 +373,12 @@ namespace UnityEngine
     public class GUIStyle
     {
         public int fontSize;
-        public FontStyle fontStyle;
         public TextAnchor alignment;
         public bool richText = true;
         public bool wordWrap;
         public TextClipping clipping;
         public RectOffset padding = new RectOffset();
         public RectOffset margin = new RectOffset();
-        public float fixedWidth, fixedHeight;
         public GUIStyleState normal = new GUIStyleState(), hover = new GUIStyleState(), active = new GUIStyleState(),
             focused = new GUIStyleState(), onNormal = new GUIStyleState(), onHover = new GUIStyleState(),
             onActive = new GUIStyleState(), onFocused = new GUIStyleState();
@@ -409,15 +390,12 @@ namespace UnityEngine
         public GUIStyle(GUIStyle other)
         {
             fontSize = other.fontSize;
-            fontStyle = other.fontStyle;
             alignment = other.alignment;
             richText = other.richText;
             wordWrap = other.wordWrap;
             clipping = other.clipping;
             padding = new RectOffset(other.padding.left, other.padding.right, other.padding.top, other.padding.bottom);
             margin = new RectOffset(other.margin.left, other.margin.right, other.margin.top, other.margin.bottom);
-            fixedWidth = other.fixedWidth;
-            fixedHeight = other.fixedHeight;
             normal = other.normal.Copy();
             hover = other.hover.Copy();
             active = other.active.Copy();
@@ -434,17 +412,7 @@ namespace UnityEngine
         {
             var size = TextSize(content?.text, fontSize, richText);
             if (content?.image != null) size.x += size.y;
-            return new Vector2(fixedWidth > 0f ? fixedWidth : size.x + padding.horizontal,
-                               fixedHeight > 0f ? fixedHeight : size.y + padding.vertical);
-        }
-
-        public float CalcHeight(GUIContent content, float width)
-        {
-            if (fixedHeight > 0f) return fixedHeight;
-            var size = TextSize(content?.text, fontSize, richText);
-            var room = width - padding.horizontal;
-            var lines = wordWrap && room > 0f ? Math.Max(1, (int)Math.Ceiling(size.x / room)) : 1;
-            return lines * size.y + padding.vertical;
+            return new Vector2(size.x + padding.horizontal, size.y + padding.vertical);
         }
 
         /// <summary>A rough size for text: the widest line and the number of lines.</summary>
@@ -463,7 +431,6 @@ namespace UnityEngine
         public GUIStyle toggle = new GUIStyle { padding = new RectOffset(15, 0, 3, 0) };
         public GUIStyle textField = new GUIStyle { clipping = TextClipping.Clip, padding = new RectOffset(3, 3, 3, 3) };
         public GUIStyle box = new GUIStyle { alignment = TextAnchor.UpperCenter, padding = new RectOffset(4, 4, 4, 4) };
-        public GUIStyle window = new GUIStyle { alignment = TextAnchor.UpperCenter, padding = new RectOffset(8, 8, 18, 8) };
     }
 
     public class GUIContent
@@ -507,16 +474,10 @@ namespace UnityEngine
         public KeyCode keyCode { get; set; }
         public char character { get; set; }
         public bool shift { get; set; }
-        public bool control { get; set; }
-        public bool alt { get; set; }
         public int button { get; set; }
 
         /// <summary>The pointer in GUI coordinates: the screen point through the inverse of GUI.matrix.</summary>
-        public Vector2 mousePosition
-        {
-            get => GUI.matrix.Unmap(ScreenPoint);
-            set => ScreenPoint = GUI.matrix.MultiplyPoint3x4(value);
-        }
+        public Vector2 mousePosition => GUI.matrix.Unmap(ScreenPoint);
 
         public void Use() => type = EventType.Used;
     }
@@ -524,7 +485,6 @@ namespace UnityEngine
     public static class GUIUtility
     {
         public static int keyboardControl { get; set; }
-        public static int hotControl { get; set; }
         public static string systemCopyBuffer { get; set; } = "";
     }
 
@@ -537,28 +497,17 @@ namespace UnityEngine
 
         public static GUISkin skin { get; internal set; } = new GUISkin();
         public static bool enabled { get; set; } = true;
-        public static bool changed { get; set; }
         public static Color color { get; set; } = Color.white;
-        public static Color backgroundColor { get; set; } = Color.white;
-        public static Color contentColor { get; set; } = Color.white;
-        public static int depth { get; set; }
         public static Matrix4x4 matrix { get; set; } = Matrix4x4.identity;
 
-        public static void Label(Rect position, string text) => Label(position, new GUIContent(text), skin.label);
-        public static void Label(Rect position, GUIContent content) => Label(position, content, skin.label);
         public static void Label(Rect position, string text, GUIStyle style) => Label(position, new GUIContent(text), style);
         public static void Label(Rect position, GUIContent content, GUIStyle style) => Record("Label", position, content);
 
         public static void Box(Rect position, string text) => Box(position, new GUIContent(text), skin.box);
-        public static void Box(Rect position, GUIContent content) => Box(position, content, skin.box);
-        public static void Box(Rect position, string text, GUIStyle style) => Box(position, new GUIContent(text), style);
         public static void Box(Rect position, GUIContent content, GUIStyle style) => Record("Box", position, content);
 
         public static bool Button(Rect position, string text) => Button(position, new GUIContent(text), skin.button);
-        public static bool Button(Rect position, Texture image) => Button(position, new GUIContent(image), skin.button);
-        public static bool Button(Rect position, GUIContent content) => Button(position, content, skin.button);
         public static bool Button(Rect position, string text, GUIStyle style) => Button(position, new GUIContent(text), style);
-        public static bool Button(Rect position, Texture image, GUIStyle style) => Button(position, new GUIContent(image), style);
 
         public static bool Button(Rect position, GUIContent content, GUIStyle style)
         {
@@ -568,8 +517,6 @@ namespace UnityEngine
             return Clicked(position);
         }
 
-        public static bool Toggle(Rect position, bool value, string text) => Toggle(position, value, new GUIContent(text), skin.toggle);
-        public static bool Toggle(Rect position, bool value, GUIContent content) => Toggle(position, value, content, skin.toggle);
         public static bool Toggle(Rect position, bool value, string text, GUIStyle style) => Toggle(position, value, new GUIContent(text), style);
 
         public static bool Toggle(Rect position, bool value, GUIContent content, GUIStyle style)
@@ -579,9 +526,6 @@ namespace UnityEngine
             return Clicked(position) ? !value : value;
         }
 
-        public static string TextField(Rect position, string text) => TextField(position, text, -1, skin.textField);
-        public static string TextField(Rect position, string text, int maxLength) => TextField(position, text, maxLength, skin.textField);
-        public static string TextField(Rect position, string text, GUIStyle style) => TextField(position, text, -1, style);
 
         public static string TextField(Rect position, string text, int maxLength, GUIStyle style)
         {
@@ -606,23 +550,15 @@ namespace UnityEngine
             else if (e.type == EventType.KeyDown && e.Typed != null && GUIUtility.keyboardControl == id)
             {
                 text = maxLength >= 0 && e.Typed.Length > maxLength ? e.Typed.Substring(0, maxLength) : e.Typed;
-                changed = true;
                 e.Use();
             }
             return text;
         }
 
-        public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode = ScaleMode.StretchToFill) =>
-            Record("Texture", position, new GUIContent(image));
-
         public static void SetNextControlName(string name) => NextName = name;
 
         public static string GetNameOfFocusedControl() =>
             Names.TryGetValue(GUIUtility.keyboardControl, out var name) ? name : "";
-
-        /// <summary>Focuses the field drawn under that name, or nothing when there is none.</summary>
-        public static void FocusControl(string name) =>
-            GUIUtility.keyboardControl = string.IsNullOrEmpty(name) ? 0 : Names.FirstOrDefault(n => n.Value == name).Key;
 
         /// <summary>A MouseDown inside the control's screen rect, not yet taken by another control.</summary>
         private static bool Clicked(Rect position)
@@ -630,7 +566,6 @@ namespace UnityEngine
             var e = Event.current;
             if (!enabled || e.type != EventType.MouseDown || !matrix.Map(position).Contains(e.ScreenPoint)) return false;
             e.Use();
-            changed = true;
             return true;
         }
 
@@ -687,17 +622,9 @@ namespace UnityEngine
 
         public static IReadOnlyList<Drawn> Drawn => _drawn;
 
-        public static void SetScreen(int width, int height)
-        {
-            Screen.width = width;
-            Screen.height = height;
-        }
-
         public static void Frame(float seconds = 0.02f)
         {
-            Time.time += seconds;
             Time.unscaledTime += seconds;
-            Time.deltaTime = Time.unscaledDeltaTime = seconds;
             Time.frameCount++;
             var input = Pending.Count > 0 ? Pending[0] : new FrameInput();
             if (Pending.Count > 0) Pending.RemoveAt(0);
@@ -810,16 +737,13 @@ namespace UnityEngine
             Input.Down.Clear();
             Input.ButtonsDown.Clear();
             Input.Pointer = Vector2.zero;
-            Time.time = Time.unscaledTime = Time.deltaTime = Time.unscaledDeltaTime = 0f;
+            Time.unscaledTime = 0f;
             Time.frameCount = 0;
-            SetScreen(1920, 1080);
-            GUIUtility.keyboardControl = GUIUtility.hotControl = 0;
+            GUIUtility.keyboardControl = 0;
             GUIUtility.systemCopyBuffer = "";
             GUI.skin = new GUISkin();
             GUI.enabled = true;
-            GUI.changed = false;
-            GUI.color = GUI.backgroundColor = GUI.contentColor = Color.white;
-            GUI.depth = 0;
+            GUI.color = Color.white;
             GUI.matrix = Matrix4x4.identity;
             GUI.Names.Clear();
             GUI.NextName = null;
@@ -877,7 +801,6 @@ namespace UnityEngine
                 foreach (var b in Live())
                 {
                     GUI.enabled = true;
-                    GUI.changed = false;
                     GUI.matrix = Matrix4x4.identity;
                     try
                     {
