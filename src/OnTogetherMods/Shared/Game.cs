@@ -1,7 +1,7 @@
 /*
- * The one place the mods touch the game, Steam and the network: the session and whether you host
- * it, the world, the players present, sending them away, the server's ban list, the overlay's
- * windows, the game's text filter and how its player list styles a name.
+ * What the mods ask of the game, Steam and the network: the session and whether you host it, the
+ * world, typing, friends, the overlay's windows, players present and sending them away, the
+ * server's ban list, the game's text filter and how its player list styles a name.
  */
 using System;
 using System.Linq;

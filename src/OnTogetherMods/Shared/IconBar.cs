@@ -32,6 +32,8 @@ namespace OnTogetherMods.Shared
 
         private static readonly Dictionary<string, Entry> Entries = new Dictionary<string, Entry>();
         private static GameObject _host;
+        // An open window's icon shows pressed. Made in OnGUI, where the skin can be read.
+        private static GUIStyle _openStyle;
 
         public static Click Draw(string id, int order, Texture2D icon, State state, string title, KeyCode key, string note)
         {
@@ -65,9 +67,9 @@ namespace OnTogetherMods.Shared
                 {
                     var colour = GUI.color;
                     if (entry.State == State.Dim) GUI.color = new Color(1f, 1f, 1f, 0.5f);
-                    var style = entry.State == State.Open ? GUI.skin.button.onNormal : GUI.skin.button.normal;
-                    var button = new GUIStyle(GUI.skin.button) { normal = style };
-                    if (GUI.Button(new Rect(x, Margin, Size, Size), new GUIContent(entry.Icon, entry.Tip), button))
+                    if (_openStyle == null) _openStyle = new GUIStyle(GUI.skin.button) { normal = GUI.skin.button.onNormal };
+                    var style = entry.State == State.Open ? _openStyle : GUI.skin.button;
+                    if (GUI.Button(new Rect(x, Margin, Size, Size), new GUIContent(entry.Icon, entry.Tip), style))
                         entry.Clicked = Event.current.button == 1 ? Click.Right : Click.Left;
                     GUI.color = colour;
                     x += Size + Gap;
