@@ -75,13 +75,6 @@ namespace UnityEngine
             return component;
         }
 
-        public T GetComponent<T>()
-        {
-            foreach (var c in Components)
-                if (c is T found && !c.Destroyed) return found;
-            return default;
-        }
-
         private void Attach(Component component)
         {
             component.gameObject = this;
@@ -100,8 +93,6 @@ namespace UnityEngine
             get => gameObject.name;
             set => gameObject.name = value;
         }
-
-        public T GetComponent<T>() => gameObject.GetComponent<T>();
 
         /// <summary>Adds what this component shows at the end of a frame to the recorded frame.</summary>
         internal virtual void Record(List<Drawn> into)
@@ -239,7 +230,6 @@ namespace UnityEngine
         public static Color white => new Color(1f, 1f, 1f);
         public static Color black => new Color(0f, 0f, 0f);
         public static Color clear => new Color(0f, 0f, 0f, 0f);
-        public static Color gray => new Color(0.5f, 0.5f, 0.5f);
         public override string ToString() => $"RGBA({r:F3}, {g:F3}, {b:F3}, {a:F3})";
     }
 
@@ -271,10 +261,6 @@ namespace UnityEngine
         }
 
         public static Vector2 zero => new Vector2(0f, 0f);
-        public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
-        public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
         public override string ToString() => $"({x:F1}, {y:F1})";
     }
 
@@ -306,15 +292,11 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public float xMin => x;
-        public float yMin => y;
         public float xMax => x + width;
-        public float yMax => y + height;
-        public Vector2 position => new Vector2(x, y);
         public Vector2 size => new Vector2(width, height);
         public Vector2 center => new Vector2(x + width / 2f, y + height / 2f);
 
-        public bool Contains(Vector2 point) => point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax;
+        public bool Contains(Vector2 point) => point.x >= x && point.x < xMax && point.y >= y && point.y < y + height;
         public override string ToString() => $"(x:{x:F1}, y:{y:F1}, width:{width:F1}, height:{height:F1})";
     }
 
@@ -365,9 +347,8 @@ namespace UnityEngine
     public class GUIStyleState
     {
         public Color textColor = Color.black;
-        public Texture2D background;
 
-        internal GUIStyleState Copy() => new GUIStyleState { textColor = textColor, background = background };
+        internal GUIStyleState Copy() => new GUIStyleState { textColor = textColor };
     }
 
     public class GUIStyle

@@ -165,7 +165,7 @@ namespace Mod.Tests
         public void PlayersShowEightToAPage()
         {
             Start();
-            SteamStandIn.Find(GameSession.Lobby).Limit = 20;
+            SteamLobby.Limit = 20;
             for (var i = 0; i < 10; i++) Join("P" + i);
             Open("Players");
             Assert.Contains("P7  |", Shown);
