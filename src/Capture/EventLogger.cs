@@ -175,6 +175,7 @@ namespace Capture
         private static void WriteLogBufsThread()
         {
             int msDelay = 2;
+            bool holding = false;
             while (!m_bThreadStop)
             {
                 try
@@ -182,9 +183,11 @@ namespace Capture
                     Thread.Sleep(msDelay);
 
                     m_Locker.WaitOne();
+                    holding = true;
                     if (m_LogList.Count == 0)
                     {
                         m_Locker.Release();
+                        holding = false;
                         msDelay = Math.Min(256, msDelay * 2);
                         continue;
                     }
@@ -192,15 +195,15 @@ namespace Capture
                     WriteLine(m_LogList[0]);
                     m_LogList.RemoveAt(0);
                     m_Locker.Release();
+                    holding = false;
                     m_Writer.Flush();
 
                     msDelay = Math.Max(4, msDelay / 2);
                 }
                 catch { m_bThreadStop = true; }
             }
-            // Frees the semaphore if the loop exited while holding it; releasing past its maximum
-            // of 1 throws, which is ignored.
-            try { m_Locker.Release(); }
+            // Frees the semaphore only if the loop exited while holding it.
+            try { if (holding) m_Locker.Release(); }
             catch { }
         }
 

@@ -201,14 +201,17 @@ namespace Capture
             if (e.Index < 0) return;
 
             //Color for Item
-            Brush myBrush = new SolidBrush((Color)((ComboBox)sender).Items[e.Index]);
-            //Color for rectangle
-            e.Graphics.FillRectangle(myBrush, e.Bounds.X + 2, e.Bounds.Y + 1, e.Bounds.Width - 4, e.Bounds.Height - 3);
+            using (Brush myBrush = new SolidBrush((Color)((ComboBox)sender).Items[e.Index]))
+            {
+                //Color for rectangle
+                e.Graphics.FillRectangle(myBrush, e.Bounds.X + 2, e.Bounds.Y + 1, e.Bounds.Width - 4, e.Bounds.Height - 3);
+            }
 
             // White is entry 0, so it gets a black outline to stand out against a white
             // background.
             if (e.Index == 0)
-                e.Graphics.DrawRectangle(new Pen(Color.Black), e.Bounds.X + 2, e.Bounds.Y + 1, e.Bounds.Width - 4, e.Bounds.Height - 3);//Draw rectangle
+                using (var pen = new Pen(Color.Black))
+                    e.Graphics.DrawRectangle(pen, e.Bounds.X + 2, e.Bounds.Y + 1, e.Bounds.Width - 4, e.Bounds.Height - 3);//Draw rectangle
 
             e.DrawFocusRectangle();
         }
@@ -303,7 +306,7 @@ namespace Capture
             if (!DateTime.TryParseExact(b.Text, "MMM", CultureInfo.CurrentCulture, DateTimeStyles.None, out var dt))
                 return;
 
-            _buildMonth = dt.Month.ToString(CultureInfo.InvariantCulture);
+            _buildMonth = dt.ToString("MMM");
             TryDate();
         }
 
@@ -360,9 +363,8 @@ namespace Capture
 
         private void TryDate()
         {
-            // TryParse uses the current culture. The month is an abbreviation at start-up and
-            // after Today, but a number after a month button. With a number, the string is read as
-            // day-first only where the culture's short date pattern puts the day first.
+            // TryParse uses the current culture. The month is always the culture's abbreviation,
+            // so the day and month are told apart whatever order its short date pattern uses.
             if (DateTime.TryParse(_buildDay + "/" + _buildMonth + "/" + DateTime.Now.Year, out var date))
             {
                 tbDate.BackColor = DefaultBackColor;
@@ -395,16 +397,17 @@ namespace Capture
         {
 
             // Name and specialty are only required when the setting asks for them. The session
-            // number is always required.
+            // number is always required. OK goes off again when a required field is emptied.
+            btnOK.Enabled = false;
             if (Model.TheImagerSettings.Instance.SessionStartRequiresSpeciality)
             {
                 if (_buildingSessionInfo.FirstName == null || _buildingSessionInfo.SecondName == null) 
                     return;
-                if (_buildingSessionInfo.Speciality == null || _buildingSessionInfo.SubSpeciality == null)
+                if (_buildingSessionInfo.Speciality == null || String.IsNullOrEmpty(_buildingSessionInfo.SubSpeciality))
                     return;
             }
 
-            if (_buildingSessionInfo.SessionNumber == null) return;
+            if (String.IsNullOrEmpty(_buildingSessionInfo.SessionNumber)) return;
 
 
             btnOK.Enabled = true;
@@ -415,6 +418,7 @@ namespace Capture
         {
             string path = "C:\\Program Files\\Common Files\\Microsoft Shared\\ink";
             string tabtip = System.IO.Path.Combine(path, "TabTip.exe");
+            keyboardProc?.Dispose();
             keyboardProc = System.Diagnostics.Process.Start(tabtip);
             tbSessionNum.Focus();
         }

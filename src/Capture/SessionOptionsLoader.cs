@@ -19,8 +19,8 @@ namespace Capture
         /// </summary>
         public static bool LoadSessionOptions(out SessionOptions sessionOptions)
         {
-            // Returns true when the file loaded or was absent; false only when loading threw and
-            // the default save then failed.
+            // Returns true when the file loaded or was absent; false when a file that is there
+            // failed to load, or when loading threw and the default save then failed.
             var streamPath = Path.GetDirectoryName(Application.ExecutablePath);
             var streamLoadPath = Path.Combine(streamPath, "SessionOptions.xml"); 
             SettingsDirectory = streamPath;
@@ -59,6 +59,9 @@ namespace Capture
             catch (Exception ex)
             {
                 EventLogger.LogMsg("Exception caught in LoadSessionOptions: " + ex.Message, EventLogger.EVENTTYPE.ERROR);
+                // A file that is there is kept as it is rather than written over with empty lists.
+                if (File.Exists(SessionOptionsPath))
+                    return false;
                 setDefaults = true;
             }
 
@@ -99,11 +102,10 @@ namespace Capture
                 if (!Directory.Exists(SettingsDirectory))
                     Directory.CreateDirectory(SettingsDirectory);
 
-                // An exception during serialize skips Close, leaving the writer open until it is
-                // collected.
-                var textWriter = new StreamWriter(SessionOptionsPath);
-                Xml.Serialize(textWriter, sessionOptions);
-                textWriter.Close();
+                using (var textWriter = new StreamWriter(SessionOptionsPath))
+                {
+                    Xml.Serialize(textWriter, sessionOptions);
+                }
             }
             catch (Exception ex)
             {

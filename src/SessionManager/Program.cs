@@ -28,10 +28,13 @@ namespace SessionManager
             Application.SetCompatibleTextRenderingDefault(false);
 
             SessionOptions options;
-            // A failed load only shows this message; the start window below is still opened with
-            // whatever the loader returned.
+            // A failed load shows this message and the program stops without opening the start
+            // window.
             if (!SessionOptionsLoader.LoadSessionOptions(out options))
+            {
                 MessageBox.Show("Unable to load settings or create defaults.  The application cannot run.");
+                return;
+            }
 
             Application.Run(new FormSessionStart(options, true));
         }

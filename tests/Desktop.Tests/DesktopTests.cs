@@ -4,6 +4,7 @@ using SessionManager;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -87,17 +88,16 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void D1_StartShowsTheFilesListsAndOpensEvenWhenLoadingFails()
+    public void D1_StartShowsTheFilesListsAndStopsWithTheFileKeptWhenLoadingFails()
     {
         var main = typeof(InputBox).Assembly.EntryPoint;
         Write(Options("Ann", Spec("Eyes")));
         Assert.Equal(new[] { "Ann Lee,Eyes" }, Answering(() => main.Invoke(null, null)));
 
-        File.Delete(OptionsFile);
-        DiskFull();
+        File.WriteAllText(OptionsFile, "not xml");
         var said = Answering(() => main.Invoke(null, null));
-        Assert.StartsWith("A problem occured whilst attempting to save the session settings:", said[0]);
-        Assert.Equal(new[] { "Unable to load settings or create defaults.  The application cannot run.", "" }, said.Skip(1));
+        Assert.Equal(new[] { "Unable to load settings or create defaults.  The application cannot run." }, said);
+        Assert.Equal("not xml", File.ReadAllText(OptionsFile));
     }
 
     [Fact]
@@ -176,16 +176,21 @@ public class DesktopTests : IDisposable
     {
         Write(Options("Ann", Spec("Eyes", "Retina")));
         TheImagerSettings.Instance.SessionStartRequiresSpeciality = true;
+        // A culture whose short dates put the month first.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("en-US");
         var form = Open(false);
         Get<TextBox>(form, "tbSessionNum").Text = "S1";
         Select(form, "lbUsers", "Ann Lee");
         Select(form, "lbSpecialty", "Eyes");
+        Assert.False(Get<Button>(form, "btnOK").Enabled);
         Select(form, "lbSubSpecialty", "Retina");
-        foreach (var key in new[] { "btnDate0", "btnDate3", "btnDateMar" })
+        foreach (var key in new[] { "btnDate1", "btnDate3", "btnDateMar" })
             Click(form, key);
         Click(form, "btnOK");
+        CultureInfo.CurrentCulture = culture;
 
-        var day = new DateTime(DateTime.Now.Year, 3, 3);
+        var day = new DateTime(DateTime.Now.Year, 3, 13);
         if (day > DateTime.Now) day = day.AddYears(-1);
         var info = form.CompletedSessionInfo;
         Assert.Equal(new[] { "Ann", "Lee", "Eyes", "Retina", "S1", day.ToString("dd_MMMM_yyyy") },
@@ -238,7 +243,6 @@ public class DesktopTests : IDisposable
         }
         finally
         {
-            // The failed load leaves its reader open, so the file is replaced rather than written over.
             File.Delete(ConfigFile);
             if (kept != null) File.WriteAllBytes(ConfigFile, kept);
         }
@@ -270,7 +274,7 @@ public class DesktopTests : IDisposable
         Click(form, "btnDate3");
         Click(form, "btnDate0");
         Assert.Equal(Color.PaleVioletRed, date.BackColor);
-        Assert.Equal("30/2/" + DateTime.Now.Year, date.Text);
+        Assert.Equal("30/Feb/" + DateTime.Now.Year, date.Text);
 
         Click(form, "btnToday");
         Assert.Equal(DateTime.Now.ToString("dd MMMM yyyy"), date.Text);
@@ -289,20 +293,17 @@ public class DesktopTests : IDisposable
             number.Text = "AB/12.3";
             Assert.Equal("AB_12_3", number.Text);
             Assert.Equal(!required, Get<Button>(form, "btnOK").Enabled);
+            number.Text = "";
+            Assert.False(Get<Button>(form, "btnOK").Enabled);
             form.Close();
         }
     }
 
     [Fact]
-    public void AnUnreadableOptionsFileIsReplacedByEmptyDefaultsAndAMissingOneIsNotWritten()
+    public void AMissingOptionsFileGivesEmptyListsAndIsNotWritten()
     {
         Assert.True(SessionOptionsLoader.LoadSessionOptions(out var options));
         Assert.Empty(options.ValidUsersList);
         Assert.False(File.Exists(OptionsFile));
-
-        File.WriteAllText(OptionsFile, "not xml");
-        Assert.True(SessionOptionsLoader.LoadSessionOptions(out options));
-        Assert.Empty(options.SpecialitiesList);
-        Assert.Empty(Saved().ValidUsersList);
     }
 }

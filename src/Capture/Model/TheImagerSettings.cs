@@ -155,14 +155,10 @@ namespace Capture.Model
         }
 
 
-        /// <summary>
-        /// An exception while writing leaves the file handle open because Close is skipped.
-        /// </summary>
         public void Save()
         {
-            var writer = new XmlTextWriter(_configurationFile, null);
-            SaveConfiguration(writer);
-            writer.Close();
+            using (var writer = new XmlTextWriter(_configurationFile, null))
+                SaveConfiguration(writer);
         }
 
         private void SaveConfiguration(XmlTextWriter writer)
@@ -194,9 +190,8 @@ namespace Capture.Model
             {
                 if (File.Exists(_configurationFile))
                 {
-                    var reader = new XmlTextReader(_configurationFile);
-                    ImportConfiguration(reader);
-                    reader.Close();
+                    using (var reader = new XmlTextReader(_configurationFile))
+                        ImportConfiguration(reader);
                 }
             }
             catch (XmlException ex)

@@ -41,11 +41,10 @@ namespace Capture.Utils
             foreach (var p in props)
                 if (p.IsDefined(typeof(ImagerProperty), true))
                 {
-                    // A null non-string value fails in GetConverter before the empty-string
-                    // fallback is reached.
+                    // A null value of any type is written as an empty string.
                     object val = p.GetValue(o, null);
                     string valstr;
-                    if (val is string)
+                    if (val == null || val is string)
                         valstr = (string)val;
                     else
                         valstr = TypeDescriptor.GetConverter(val).ConvertToInvariantString(val);
@@ -74,9 +73,8 @@ namespace Capture.Utils
 
             if (name != null)
             {
-                // GetProperty finds public properties only, so non-public marked ones are written
-                // but never restored.
-                var field = type.GetProperty(name);
+                // Non-public marked properties are written, so they are looked up as well.
+                var field = type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
                 if (field != null && field.IsDefined(typeof(ImagerProperty), true))
                 {
                     // A value that fails to convert throws here and aborts the whole import.
