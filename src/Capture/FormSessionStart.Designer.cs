@@ -36,7 +36,7 @@ namespace Capture
             this.btnOK = new System.Windows.Forms.Button();
             this.btnCancel = new System.Windows.Forms.Button();
             this.groupBox1 = new System.Windows.Forms.GroupBox();
-            this.bntKeyboard = new System.Windows.Forms.Button();
+            this.btnKeyboard = new System.Windows.Forms.Button();
             this.groupBox2 = new System.Windows.Forms.GroupBox();
             this.newUserBtn = new System.Windows.Forms.Button();
             this.deleteUserBtn = new System.Windows.Forms.Button();
@@ -110,7 +110,7 @@ namespace Capture
             this.lbUsers.Size = new System.Drawing.Size(228, 518);
             this.lbUsers.Sorted = true;
             this.lbUsers.TabIndex = 3;
-            this.lbUsers.SelectedIndexChanged += new System.EventHandler(this.lbPeople_SelectedIndexChanged);
+            this.lbUsers.SelectedIndexChanged += new System.EventHandler(this.lbUsers_SelectedIndexChanged);
             // 
             // lbSpecialty
             // 
@@ -164,7 +164,7 @@ namespace Capture
             // groupBox1
             // 
             this.groupBox1.Controls.Add(this.tbSessionNum);
-            this.groupBox1.Controls.Add(this.bntKeyboard);
+            this.groupBox1.Controls.Add(this.btnKeyboard);
             this.groupBox1.Location = new System.Drawing.Point(866, 15);
             this.groupBox1.Name = "groupBox1";
             this.groupBox1.Size = new System.Drawing.Size(224, 132);
@@ -172,16 +172,16 @@ namespace Capture
             this.groupBox1.TabStop = false;
             this.groupBox1.Text = "Session Number";
             // 
-            // bntKeyboard
+            // btnKeyboard
             // 
-            this.bntKeyboard.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.bntKeyboard.Location = new System.Drawing.Point(6, 78);
-            this.bntKeyboard.Name = "bntKeyboard";
-            this.bntKeyboard.Size = new System.Drawing.Size(207, 41);
-            this.bntKeyboard.TabIndex = 31;
-            this.bntKeyboard.Text = "On Screen Keyboard";
-            this.bntKeyboard.UseVisualStyleBackColor = true;
-            this.bntKeyboard.Click += new System.EventHandler(this.bntKeyboard_Click);
+            this.btnKeyboard.Font = new System.Drawing.Font("Microsoft Sans Serif", 11.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.btnKeyboard.Location = new System.Drawing.Point(6, 78);
+            this.btnKeyboard.Name = "btnKeyboard";
+            this.btnKeyboard.Size = new System.Drawing.Size(207, 41);
+            this.btnKeyboard.TabIndex = 31;
+            this.btnKeyboard.Text = "On Screen Keyboard";
+            this.btnKeyboard.UseVisualStyleBackColor = true;
+            this.btnKeyboard.Click += new System.EventHandler(this.btnKeyboard_Click);
             // 
             // groupBox2
             // 
@@ -761,7 +761,7 @@ namespace Capture
         private System.Windows.Forms.Button btnDate7;
         private System.Windows.Forms.TextBox tbDate;
         private System.Windows.Forms.GroupBox gbDate;
-        private System.Windows.Forms.Button bntKeyboard;
+        private System.Windows.Forms.Button btnKeyboard;
         private System.Windows.Forms.Button btnToday;
         private System.Windows.Forms.RadioButton rbSampleNumNone;
         private System.Windows.Forms.RadioButton rbSampleNumBR;

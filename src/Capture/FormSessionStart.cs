@@ -256,7 +256,7 @@ namespace Capture
             CheckOk();
         }
 
-        private void lbPeople_SelectedIndexChanged(object sender, EventArgs e)
+        private void lbUsers_SelectedIndexChanged(object sender, EventArgs e)
         {
             bool userSelected = lbUsers.SelectedIndex >= 0 && lbUsers.SelectedIndex < _sessionOptions.ValidUsersList.Count;
             deleteUserBtn.Enabled = userSelected;
@@ -414,7 +414,7 @@ namespace Capture
         }
 
 
-        private void bntKeyboard_Click(object sender, EventArgs e)
+        private void btnKeyboard_Click(object sender, EventArgs e)
         {
             string path = "C:\\Program Files\\Common Files\\Microsoft Shared\\ink";
             string tabtip = System.IO.Path.Combine(path, "TabTip.exe");

@@ -74,16 +74,16 @@ namespace Capture.Utils
             if (name != null)
             {
                 // Non-public marked properties are written, so they are looked up as well.
-                var field = type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (field != null && field.IsDefined(typeof(ImagerProperty), true))
+                var property = type.GetProperty(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (property != null && property.IsDefined(typeof(ImagerProperty), true))
                 {
                     // A value that fails to convert throws here and aborts the whole import.
-                    var typedValue = TypeDescriptor.GetConverter(field.PropertyType)
+                    var typedValue = TypeDescriptor.GetConverter(property.PropertyType)
                         .ConvertFromInvariantString(null, value);
-                    field.SetValue(o, typedValue, null);
+                    property.SetValue(o, typedValue, null);
                 }
                 else
-                    Trace.WriteLine("WARNING: Property " + name + " does not have [DvrProperty] attribute set");
+                    Trace.WriteLine("WARNING: Property " + name + " does not have [ImagerProperty] attribute set");
             }
         }
 
