@@ -151,8 +151,8 @@ namespace Capture
                 }
 
                 // Uses the current culture's short date and long time formats.
-                sLogLine = DateTime.Now.ToShortDateString().ToString() + " ";
-                sLogLine += DateTime.Now.ToLongTimeString().ToString() + " ==> ";
+                sLogLine = DateTime.Now.ToShortDateString() + " ";
+                sLogLine += DateTime.Now.ToLongTimeString() + " ==> ";
                 sLogLine += sEvent + sMessage;
 
                 m_LogList.Add(sLogLine);

@@ -99,11 +99,10 @@ namespace Capture
                 lbSpecialty.Items.Add(spec.SpecialityName);
             }
 
-            ComboBox super = comboColour;
-            super.DrawMode = DrawMode.OwnerDrawFixed;
-            super.DrawItem += new DrawItemEventHandler(this.ComboBoxColour_DrawItem);
-            super.DropDownStyle = ComboBoxStyle.DropDownList;
-            super.ItemHeight = 19;
+            comboColour.DrawMode = DrawMode.OwnerDrawFixed;
+            comboColour.DrawItem += new DrawItemEventHandler(this.ComboBoxColour_DrawItem);
+            comboColour.DropDownStyle = ComboBoxStyle.DropDownList;
+            comboColour.ItemHeight = 19;
             // The order of these colours matters. The selected index, not the colour, is saved in
             // SampleNumOverlayColour, so reordering the list changes what saved settings mean.
             for (int counter = 0; counter <= 10; counter++)

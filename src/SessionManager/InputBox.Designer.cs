@@ -85,8 +85,6 @@ namespace SessionManager
         #endregion
         private System.Windows.Forms.Button cancelBtn;
         private System.Windows.Forms.Button okayBtn;
-        private System.Windows.Forms.Button button1;
-        private System.Windows.Forms.Button button2;
         private System.Windows.Forms.TextBox textBox;
     }
 }

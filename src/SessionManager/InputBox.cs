@@ -32,8 +32,7 @@ namespace SessionManager
         /// </summary>
         private void textBox_TextChanged(object sender, EventArgs e)
         {
-            bool valid = _validation(textBox.Text);
-            okayBtn.Enabled = valid;
+            okayBtn.Enabled = _validation(textBox.Text);
         }
     }
 }
