@@ -79,7 +79,7 @@ namespace SessionManager
         /// <summary>
         /// One page number for each Tab, by its value.
         /// </summary>
-        private readonly int[] _pages = new int[4];
+        private readonly int[] _pages = new int[TabNames.Length];
         private BanLength _banLength = BanLength.Day;
 
         private bool _host;
@@ -286,8 +286,8 @@ namespace SessionManager
         private void OnAutoAnswered(string name, Answer answer)
         {
             if (answer == Answer.Accept) Notice("Let " + name + " in (a Steam friend)");
-            else Notice((_session.Locked ? "Turned " + name + " away: the session is locked"
-                                         : "Turned " + name + " away (you're away)"));
+            else Notice(_session.Locked ? "Turned " + name + " away: the session is locked"
+                                        : "Turned " + name + " away (you're away)");
             RefreshRequests();
         }
 
@@ -927,8 +927,8 @@ namespace SessionManager
 
         private void PlayerRow(Rect r, LoggedPlayer player, string time, bool here)
         {
-            // 136 fits Kick and Ban side by side: 66 + 4 + 66.
-            var buttons = here ? 136f : SmallButton;
+            // Room for Kick and Ban side by side, or Ban alone.
+            var buttons = here ? SmallButton * 2 + Gap : SmallButton;
             var name = new Rect(r.x, r.y, r.width - buttons - TimeWidth - 8f, r.height);
             _canvas.Name(name, player.Name, here ? White : Dim);
             GUI.Label(new Rect(r.x + name.width + Gap, r.y, TimeWidth, r.height), time, _rightStyle);
@@ -1077,7 +1077,7 @@ namespace SessionManager
             // default means the record came from a note and never had a ban time. Times are stored
             // in UTC and shown in local time.
             var when = record == null || record.Banned == default ? "Banned before Session Manager"
-                       : "Banned " + (record.Banned.ToLocalTime()).ToString("d MMM, HH:mm", CultureInfo.InvariantCulture);
+                       : "Banned " + record.Banned.ToLocalTime().ToString("d MMM, HH:mm", CultureInfo.InvariantCulture);
 
             rows.Add(r =>
             {

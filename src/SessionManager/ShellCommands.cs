@@ -163,7 +163,7 @@ namespace SessionManager
             why = null;
             // Grouping by Steam ID keeps the first entry, so a player in both lists counts once,
             // and their present entry wins because Here is concatenated first.
-            var PlayerList = players.GroupBy(p => p.SteamId).Select(g => g.First()).ToList();
+            var playerList = players.GroupBy(p => p.SteamId).Select(g => g.First()).ToList();
             if (string.IsNullOrWhiteSpace(typed)) { why = "! Which player?"; return null; }
             // Three tiers, tried in order. With "Tom" and "Tommy" present, "tom" picks Tom at the
             // exact tier. "to" fails with two prefix hits. "mm" gets past the prefix tier and
@@ -173,7 +173,7 @@ namespace SessionManager
                                   (Func<LoggedPlayer, bool>)(p => Name(p).IndexOf(typed, StringComparison.OrdinalIgnoreCase) >= 0) };
             foreach (var test in matches)
             {
-                var hits = PlayerList.Where(test).ToList();
+                var hits = playerList.Where(test).ToList();
                 if (hits.Count == 1) return hits[0];
                 // An ambiguous tier ends the search, so looser tiers never override it.
                 if (hits.Count > 1) { why = "! " + hits.Count + " players match " + typed + ". Type more of the name."; return null; }
