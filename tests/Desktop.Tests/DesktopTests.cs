@@ -14,7 +14,7 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// The desktop program's jobs (D1-D5) and the Capture library's (L1-L4), run through the forms as a
+// What the desktop program and the Capture library do, run through the forms as a
 // user works them, then the rules they rest on. Needs a display.
 public class DesktopTests : IDisposable
 {
@@ -88,7 +88,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void D1_StartShowsTheFilesListsAndStopsWithTheFileKeptWhenLoadingFails()
+    public void StartShowsTheFilesListsAndStopsWithTheFileKeptWhenLoadingFails()
     {
         var main = typeof(InputBox).Assembly.EntryPoint;
         Write(Options("Ann", Spec("Eyes")));
@@ -101,7 +101,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void D2_NewUserAsksBothNamesAndDeleteRemovesIt()
+    public void NewUserAsksBothNamesAndDeleteRemovesIt()
     {
         using (var form = Open(true))
         {
@@ -119,7 +119,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void D3_NewSpecialityIsSavedAndDeleteRemovesEveryOneOfThatName()
+    public void NewSpecialityIsSavedAndDeleteRemovesEveryOneOfThatName()
     {
         Write(Options("Ann", Spec("Eyes", "Retina"), Spec("Ears"), Spec("Eyes")));
         using (var form = Open(true))
@@ -136,7 +136,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void D4_SubSpecialitiesAreAddedToTheSelectedSpecialityAndDeleted()
+    public void SubSpecialitiesAreAddedToTheSelectedSpecialityAndDeleted()
     {
         Write(Options("Ann", Spec("Ears"), Spec("Eyes")));
         using (var form = Open(true))
@@ -154,7 +154,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void D5_AFailedSaveUndoesTheChange()
+    public void AFailedSaveUndoesTheChange()
     {
         Write(Options("Ann", Spec("Eyes")));
         using (var form = Open(true))
@@ -172,7 +172,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void L1_SessionStartHandsBackWhatWasPickedOrNothingOnCancel()
+    public void SessionStartHandsBackWhatWasPickedOrNothingOnCancel()
     {
         Write(Options("Ann", Spec("Eyes", "Retina")));
         TheImagerSettings.Instance.SessionStartRequiresSpeciality = true;
@@ -202,7 +202,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void L2_OverlayChoicesGiveTheSpecAndAreKeptInTheImagerSettings()
+    public void OverlayChoicesGiveTheSpecAndAreKeptInTheImagerSettings()
     {
         var imager = TheImagerSettings.Instance;
         imager.SampleNumOverlayColour = 0;
@@ -221,7 +221,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void L3_ImagerSettingsAreSavedToConfigurationXmlAndLoadedBack()
+    public void ImagerSettingsAreSavedToConfigurationXmlAndLoadedBack()
     {
         var kept = File.Exists(ConfigFile) ? File.ReadAllBytes(ConfigFile) : null;
         try
@@ -249,7 +249,7 @@ public class DesktopTests : IDisposable
     }
 
     [Fact]
-    public void L4_DiagnosticsLogWritesTheMessagesToItsFile()
+    public void DiagnosticsLogWritesTheMessagesToItsFile()
     {
         var said = Answering(() => Assert.True(EventLogger.StartLogger()));
         var log = said.Single().Substring("Started Diagnotics Logger in:".Length);
